@@ -8,7 +8,7 @@ namespace HPLCGuide.Marketing
 {
     class MarketingHelper
     {
-        static Uri apiUrl = new Uri("https://marketing-api.example/");
+        static Uri apiUrl = new Uri(Environment.GetEnvironmentVariable("MARKETING_API_URL") ?? "https://marketing-api.example/");
         static string postCacheKey = "MarketingPost";
 
         public static readonly MarketingHelper Current = new MarketingHelper();
