@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using HPLCGuide.ConsoleHost;
 using HPLCGuide.Marketing;
 using Newtonsoft.Json;
@@ -34,14 +35,14 @@ namespace HPLCGuide.Tests
         }
 
         [Fact]
-        public void CachedPostWhoseDatesHavePassedShowsNoBlock()
+        public async Task CachedPostWhoseDatesHavePassedShowsNoBlock()
         {
             TestPhone.Server.Post = null;
             TestPhone.Start().Leave();
-            new PropertiesStore().SerializePropertiesAsync(new Dictionary<string, object>
+            await new PropertiesStore().SerializePropertiesAsync(new Dictionary<string, object>
             {
                 ["MarketingPost"] = Post("Old post", DateTime.UtcNow.Date.AddDays(-1)),
-            }).Wait();
+            });
 
             var phone = TestPhone.Start(keepStorage: true);
 
