@@ -5,6 +5,12 @@ namespace HPLCGuide.Tests
 {
     public class JobTests
     {
+        public JobTests()
+        {
+            // No marketing post is served, so none moves the home page's items while a test taps.
+            TestPhone.Server.Post = null;
+        }
+
         [Fact]
         public void StartShowsTheHomeMenu()
         {
