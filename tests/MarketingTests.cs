@@ -38,7 +38,6 @@ namespace HPLCGuide.Tests
         public async Task CachedPostWhoseDatesHavePassedShowsNoBlock()
         {
             TestPhone.Server.Post = null;
-            TestPhone.Start().Leave();
             await new PropertiesStore().SerializePropertiesAsync(new Dictionary<string, object>
             {
                 ["MarketingPost"] = Post("Old post", DateTime.UtcNow.Date.AddDays(-1)),
