@@ -11,18 +11,18 @@ namespace HPLCGuide.Animations
 
         protected override void Invoke(VisualElement visual)
         {
-            var isUp = Target == "Hide";
-            var start = isUp ? (double)1 : 0;
-            var end = isUp ? (double)0 : 1;
+            var isHiding = Target == "Hide";
+            double start = isHiding ? 1 : 0;
+            double end = isHiding ? 0 : 1;
 
             // Made visible before fading in, otherwise the opacity change would not be seen.
-            if (!isUp) {
+            if (!isHiding) {
                 visual.IsVisible = true;
             }
             // Visibility is set only after the animation ends, so a hidden element stays hidden
             // once its opacity reaches 0.
             visual.Animate("fade", d => { visual.Opacity = d; }, start, end, easing: Easing.SinInOut, finished: (d, f) => {
-                visual.IsVisible = !isUp;
+                visual.IsVisible = !isHiding;
 
             });
 
