@@ -68,7 +68,7 @@ namespace HPLCGuide.Troubleshooting
             // it can run.
             sendEmailCommand = new Command(
                 execute: OnSendEmail,
-                canExecute: () => viewModel.Solutions.Any(a => a.IsSelected == true)
+                canExecute: () => viewModel.Solutions.Any(a => a.IsSelected)
             );
 
             viewModel.Solutions = symptom.Solutions;
@@ -185,7 +185,7 @@ Contact Example Analytics (www.lc-vendor.example/ContactLC).
         {
             // This query is lazy. Each body builder runs it separately, and both see the same
             // selection because nothing changes in between.
-            var solutions = viewModel.Solutions.Where(a => a.IsSelected == true);
+            var solutions = viewModel.Solutions.Where(a => a.IsSelected);
             string subject = "Solution from HPLC Troubleshooting Guide";
 
             var htmlBody = GetHtmlBody(solutions);
@@ -200,7 +200,7 @@ Contact Example Analytics (www.lc-vendor.example/ContactLC).
             if (e.Item == null)
                 return;
 
-            var solution = (e.Item as Solution);
+            var solution = e.Item as Solution;
             solution.IsSelected = !solution.IsSelected;
 
             // The command does not watch IsSelected, so without this call the toolbar button keeps

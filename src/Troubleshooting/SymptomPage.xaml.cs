@@ -48,7 +48,7 @@ namespace HPLCGuide.Troubleshooting
         	this.area = area;
             InitializeComponent();
             
-            this.Title = area.Title;;
+            this.Title = area.Title;
             
             var vm = new SymptomPageViewModel {
                 Breadcrumb = string.Format ("Select topic › {0} › Select symptom", area.Title),
