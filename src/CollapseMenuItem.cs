@@ -71,10 +71,7 @@ namespace HPLCGuide
 
         public virtual void OnPropertyChanged(string propertyName)
         {
-            // The local copy keeps the null check and the call on the same delegate.
-            PropertyChangedEventHandler changed = PropertyChanged;
-
-            changed?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }

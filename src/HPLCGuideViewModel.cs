@@ -188,9 +188,7 @@ namespace HPLCGuide
         /// </summary>
         public virtual void OnPropertyChanged(string propertyName)
         {
-            PropertyChangedEventHandler changed = PropertyChanged;
-
-            changed?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }
