@@ -144,9 +144,9 @@ namespace HPLCGuide.Marketing
         {
             // The handler is copied first so that an unsubscribe between the check and the call
             // cannot make it call null.
-            var prop = PropertyChanged;
-            if (prop != null)
-                prop(this, new PropertyChangedEventArgs(propertyName));
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 }
